@@ -1,4 +1,4 @@
-// The editor's part: builds the level, then plays a frame for each typed line (or as many as a number on it says).
+// The editor's part: builds the level, then plays a frame for each typed line.
 using System;
 using System.Linq;
 using UnityEngine;

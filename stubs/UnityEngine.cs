@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: only what src/ and Program.cs use, with a plain frame and plain physics.
+// Stand-in for the Unity engine: only what src/ and Program.cs use.
 global using Vector2 = System.Numerics.Vector2;
 global using Vector3 = System.Numerics.Vector3;
 using System;
@@ -216,8 +216,8 @@ public class Rigidbody : Component
 
 	public void AddExplosionForce (float force, Vector3 point, float radius)
 	{
-		var d = transform.position - point;
-		velocity += Vector3.Normalize (d) * force * Math.Max (0, 1 - d.Length () / radius) * Time.deltaTime;
+		var d = Vector3.Distance (GetComponent<Collider> ().Nearest (point), point);
+		velocity += Vector3.Normalize (transform.position - point) * force * Math.Max (0, 1 - d / radius) * Time.deltaTime;
 	}
 }
 
@@ -255,8 +255,8 @@ public static class Scene
 			b.transform.position += b.velocity * dt;
 			var c = All<Collider> ().FirstOrDefault (c => c.gameObject != b.gameObject && c.Holds (b.transform.position));
 			if (c != null) {
-				b.transform.position = was;
-				b.velocity = Vector3.Zero;
+				b.velocity *= new Vector3 (0.9f, 0, 0.9f);
+				b.transform.position = was + b.velocity * dt;
 				var hit = new Collision (c, [new ContactPoint (c.Nearest (was), Vector3.Normalize (was - c.Nearest (was)))]);
 				b.gameObject.components.ForEach (x => x.Send ("OnCollisionEnter", hit));
 			}
