@@ -34,8 +34,7 @@ public class CameraController : MonoBehaviour
 		{
 				if (shakeTime > Time.time) {
 						// Shake amplitude fades from 0.12 right after a shot to zero over 0.2 s.
-						float la = shakeTime - Time.time;
-						return Random.insideUnitSphere * la * 0.6f;
+						return Random.insideUnitSphere * (shakeTime - Time.time) * 0.6f;
 				}
 				return Vector3.zero;
 		}
