@@ -28,7 +28,7 @@ public class BarrelController : MonoBehaviour
 						barrelSource.pitch = Random.Range (0.8f, 1.2f);
 						barrelSource.Play ();
 						timer = Time.time + 1;
-						GameObject clone = (GameObject)Instantiate (bulletPrefab, firePoint.position, firePoint.rotation);
+						GameObject clone = Instantiate (bulletPrefab, firePoint.position, firePoint.rotation);
 						clone.GetComponent<Rigidbody> ().AddRelativeForce (Vector3.forward * 10f, ForceMode.Impulse);
 
 						particle.Play ();
