@@ -38,7 +38,7 @@ public class BulletController : MonoBehaviour
 										Debug.Log ("Tank hit!");
 										r.freezeRotation = false;
 										r.gameObject.SendMessage ("DisableTemporary", SendMessageOptions.DontRequireReceiver);
-										r.AddExplosionForce (400, collision.contacts [0].point + -transform.forward + Vector3.down * 0.2f, 1.5f);
+										r.AddExplosionForce (400, collision.contacts [0].point - transform.forward + Vector3.down * 0.2f, 1.5f);
 								} else {
 										r.AddExplosionForce (800, collision.contacts [0].point, 1.5f);
 								}
