@@ -39,7 +39,7 @@ Scene.level = () => {
 Scene.level ();
 while (Console.ReadLine () is { } line) {
 	var frames = 1;
-	foreach (var word in line.Split (' ', StringSplitOptions.RemoveEmptyEntries))
+	foreach (var word in line.Split (' '))
 		if (int.TryParse (word, out var n))
 			frames = n;
 		else if (word.Split ('=') is [var axis, var value])

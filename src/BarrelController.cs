@@ -13,6 +13,12 @@ public class BarrelController : MonoBehaviour
 
 		float timer;
 		float v;
+		bool fire;
+
+		void Update ()
+		{
+				fire |= CrossPlatformInputManager.GetButtonDown (controller.playerID + "TankShot");
+		}
 
 		void FixedUpdate ()
 		{
@@ -23,7 +29,7 @@ public class BarrelController : MonoBehaviour
 				transform.localEulerAngles = new Vector3 (Mathf.Clamp (transform.localEulerAngles.x + v, 65, 90), transform.localEulerAngles.y, transform.localEulerAngles.z);
 
 				// timer holds the earliest next shot time, giving a one-second cooldown.
-				if (CrossPlatformInputManager.GetButtonDown (controller.playerID + "TankShot") && timer < Time.time) {
+				if (fire && timer < Time.time) {
 						CameraController.instance.shakeTime = Time.time + 0.2f;
 						barrelSource.pitch = Random.Range (0.8f, 1.2f);
 						barrelSource.Play ();
@@ -33,5 +39,6 @@ public class BarrelController : MonoBehaviour
 
 						particle.Play ();
 				}
+				fire = false;
 		}
 }

@@ -118,7 +118,6 @@ public class GameObject : Object
 		Scene.objects.Add (this);
 	}
 
-	// A prefab, out of the scene
 	public GameObject (Func<GameObject> recipe) => this.recipe = recipe;
 
 	public T AddComponent<T> () where T : Component, new ()
